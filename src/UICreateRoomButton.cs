@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UICreateRoomButton : MonoBehaviour {
+
+	public InputField roomName;
+	public InputField roomPassword;
+
+	public void OnClick() {
+		string playerName = string.Empty;
+		if ( PlayerPrefs.HasKey("KittyGamePlayerName") ) {
+			playerName = PlayerPrefs.GetString("KittyGamePlayerName");
+		}
+		else {
+			playerName = string.Format("Bot{0}", UnityEngine.Random.Range(0, 10000 ));
+			PlayerPrefs.SetString("KittyGamePlayerName", playerName);
+		}
+
+		PhotonRoomsManager.Instance.Create(roomName.text + "&" + playerName, roomPassword.text);
+	}
+}
