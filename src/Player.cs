@@ -140,6 +140,8 @@ public class Player : Photon.MonoBehaviour {
 	}
 
 	public void RemoveDeadNotification() {
+		CancelInvoke("DeadTimer");
+		ObjectManager.Instance.notification.text = string.Empty;
 	}
 
 	public void Die(bool state ) {

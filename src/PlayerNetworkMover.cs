@@ -73,7 +73,7 @@ public class PlayerNetworkMover : Photon.MonoBehaviour {
 				stream.SendNext(ObjectManager.Instance.myKittyColor.g);
 				stream.SendNext(ObjectManager.Instance.myKittyColor.b);
 				stream.SendNext(anim.GetBool("kittyMove"));
-				stream.SendNext((bool)DataManager.Instance.Get("isDead"));
+				stream.SendNext(GetComponent<Player>().IsDead);
 				stream.SendNext(PhotonNetwork.playerName);
 			}
 			else {
