@@ -33,7 +33,11 @@ public static class Scenes
 	static GameObject Go(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
 	{
 		var g = new GameObject(name);
-		if (parent != null) g.transform.parent = parent.transform;
+		if (parent != null)
+		{
+			g.transform.parent = parent.transform;
+			g.transform.localPosition = Vector3.zero;
+		}
 		g.tag = tag;
 		g.SetActive(active);
 		return g;

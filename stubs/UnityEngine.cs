@@ -357,7 +357,7 @@ namespace UnityEngine
 			foreach (var t in g.transform.children) CloneTree(t.gameObject, map);
 		}
 
-		/// <summary>Points the references inside a copy at the copy, as Unity's Instantiate does.</summary>
+		/// <summary>Points the references inside a copy at the copy, as Unity's Instantiate does; lists and tables are the copy's own.</summary>
 		static void Remap(object o, Dictionary<object, object> map)
 		{
 			for (var t = o.GetType(); t != typeof(Object); t = t.BaseType)
@@ -367,12 +367,13 @@ namespace UnityEngine
 					object v = f.GetValue(o), mapped;
 					if (v is Material m) f.SetValue(o, new Material { color = m.color });
 					else if (v is Object && map.TryGetValue(v, out mapped)) f.SetValue(o, mapped);
-					else if (v is IList list && typeof(Object).IsAssignableFrom(v.GetType().IsArray ? v.GetType().GetElementType() : v.GetType().GetGenericArguments().FirstOrDefault()))
+					else if (v is Array || v != null && v.GetType().IsGenericType && (v.GetType().GetGenericTypeDefinition() == typeof(List<>) || v.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>)))
 					{
-						var copy = v is Array a ? (IList)a.Clone() : (IList)Activator.CreateInstance(v.GetType(), v);
-						for (int i = 0; i < copy.Count; i++)
+						var copy = v is Array a ? a.Clone() : Activator.CreateInstance(v.GetType(), v);
+						var list = copy as IList;
+						for (int i = 0; list != null && i < list.Count; i++)
 						{
-							if (copy[i] != null && map.TryGetValue(copy[i], out mapped)) copy[i] = mapped;
+							if (list[i] != null && map.TryGetValue(list[i], out mapped)) list[i] = mapped;
 						}
 						f.SetValue(o, copy);
 					}
