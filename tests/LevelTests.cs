@@ -32,6 +32,7 @@ public class LevelTests : GameTest
 		ObjectManager.Instance.joystick.JoystickPosition = new Vector2(0, 1);
 		Engine.Step();
 		Assert.Equal(new Vector3(120, 0, 22.08f), kitty.transform.position);
+		Assert.Equal(kitty.transform.position, Find("CameraPivot").transform.position);
 		Assert.True(Cat.animator.GetBool("kittyMove"));
 		Assert.True(kitty.GetComponentInChildren<ParticleSystem>().enableEmission);
 		Assert.NotEqual(0, model.eulerAngles.y);
