@@ -185,8 +185,8 @@ namespace UnityEngine
 				b.started = true;
 				if (Call(b, "Start") is IEnumerator e) b.StartCoroutine(e);
 			}
-			Broadcast("FixedUpdate");
-			Broadcast("Update");
+			Send(true, "FixedUpdate");
+			Send(true, "Update");
 			foreach (var i in invokes.ToList())
 			{
 				if (!i.owner) invokes.Remove(i);
@@ -195,7 +195,7 @@ namespace UnityEngine
 				Call(i.owner, i.method);
 			}
 			RunRoutines(false);
-			Broadcast("LateUpdate");
+			Send(true, "LateUpdate");
 			PhotonNetwork.Serialize();
 			RunRoutines(true);
 			foreach (var d in destroys.Where(d => d.Item2 <= Time.now).ToList())
@@ -213,14 +213,17 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends a message to every enabled script of the active scene objects, as PUN does with its callbacks.</summary>
-		public static void Broadcast(string method, params object[] args)
+		public static void Broadcast(string method, params object[] args) { Send(false, method, args); }
+
+		static void Send(bool started, string method, params object[] args)
 		{
-			foreach (var b in Behaviours(true))
+			foreach (var b in Behaviours(started))
 			{
 				if (Runs(b)) Call(b, method, args);
 			}
 		}
 
+		/// <summary>Awake scripts of the active scene objects; with started, only those whose Start has run.</summary>
 		static List<MonoBehaviour> Behaviours(bool started)
 		{
 			return Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.awake && (b.started || !started)).ToList();
