@@ -124,7 +124,7 @@ public static class PhotonNetwork
 	public static PhotonLogLevel logLevel;
 	public static PhotonPlayer player;
 	public static Room room;
-	public static bool connected, insideLobby;
+	public static bool connected;
 	/// <summary>The server's rooms, and the prefabs that Instantiate finds by name.</summary>
 	public static List<Room> rooms = new List<Room>();
 	public static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -136,7 +136,7 @@ public static class PhotonNetwork
 	{
 		player = new PhotonPlayer(lastId = 1, "");
 		room = null;
-		connected = insideLobby = false;
+		connected = false;
 		rooms.Clear(); prefabs.Clear(); sent.Clear(); pending.Clear();
 	}
 
@@ -148,7 +148,7 @@ public static class PhotonNetwork
 	public static void ConnectUsingSettings(string version)
 	{
 		connected = true;
-		Later(() => { insideLobby = true; Engine.Broadcast("OnJoinedLobby"); });
+		Later(() => Engine.Broadcast("OnJoinedLobby"));
 	}
 
 	public static RoomInfo[] GetRoomList() { return rooms.ToArray(); }
@@ -162,7 +162,6 @@ public static class PhotonNetwork
 			rooms.Add(room);
 		}
 		room.players.Add(player);
-		insideLobby = false;
 		Later(() => Engine.Broadcast("OnJoinedRoom"));
 	}
 
@@ -174,7 +173,7 @@ public static class PhotonNetwork
 			if (room.playerCount == 0) rooms.Remove(room);
 		}
 		room = null;
-		connected = insideLobby = false;
+		connected = false;
 		Later(() => Engine.Broadcast("OnDisconnectedFromPhoton"));
 	}
 

@@ -12,8 +12,7 @@ namespace Soomla.Highway
 {
 	public static class SoomlaHighway
 	{
-		public static bool initialized;
-		public static void Initialize() { initialized = true; }
+		public static void Initialize() { }
 	}
 }
 

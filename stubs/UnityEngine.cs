@@ -80,8 +80,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T GetComponentInParent<T>() where T : Component { return gameObject.GetComponentInParent<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -158,7 +156,6 @@ namespace UnityEngine
 		/// <summary>Live scene objects, active or not, prefabs left out.</summary>
 		public static IEnumerable<GameObject> Scene() { return objects.Where(g => !g.asset).ToList(); }
 		public static GameObject Find(string name) { return Scene().FirstOrDefault(g => g.name == name); }
-		public static T Get<T>() where T : Component { return Scene().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null); }
 
 		/// <summary>Marks an object and its children as an asset: out of the scene until instantiated.</summary>
 		public static void MakePrefab(GameObject g)

@@ -164,7 +164,7 @@ public class LevelTests : GameTest
 		Assert.Equal(0.2f, Cat.speed);
 		Assert.Equal("6", Text("sprintTimer"));
 		Assert.True(Cat.animator.GetBool("kittyRun"));
-		Assert.Equal(new Color(0, 15, 179, 209), Cat.GetComponentInChildren<ParticleSystem>().startColor);
+		Assert.Equal(new Color(0, 15, 179, 209), Kitty.GetComponentInChildren<ParticleSystem>().startColor);
 		Assert.Equal(PhotonTargets.All, Sent("sprintDestroy").target);
 		Assert.Null(Find("sprint1"));
 		Engine.Run(1);

@@ -154,6 +154,7 @@ public class StartTests : GameTest
 		Assert.Matches("^Bot[0-9]{1,4}$", name);
 		Assert.Equal("level_01", Application.loadedLevelName);
 		Assert.Equal("Garden&" + name + "$meow", PhotonNetwork.room.name);
+		Assert.Equal(6, PhotonNetwork.room.maxPlayers);
 		Assert.True(PhotonNetwork.isMasterClient);
 	}
 
