@@ -137,7 +137,6 @@ namespace GooglePlayGames
 
 		public static PlayGamesPlatform Activate()
 		{
-			if (Social.Active == null) Instance = new PlayGamesPlatform();
 			Social.Active = Instance;
 			return Instance;
 		}

@@ -147,6 +147,7 @@ namespace UnityEngine
 			Application.loadedLevel = -1; Application.loadedLevelName = null;
 			Debug.logs.Clear();
 			Social.Active = null;
+			GooglePlayGames.PlayGamesPlatform.Instance = new GooglePlayGames.PlayGamesPlatform();
 			PhotonNetwork.Reset();
 			Soomla.Store.SoomlaStore.Reset();
 			ChartboostSDK.Chartboost.didCompleteRewardedVideo = null;
