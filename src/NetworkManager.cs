@@ -95,7 +95,7 @@ public class NetworkManager : Photon.MonoBehaviour {
 			return;
 		}
 		foreach ( PhotonPlayer p in PhotonNetwork.playerList ) {
-			if ( !true.Equals(p.customProperties["isDead"]) ) {
+			if ( !p.customProperties.ContainsKey("isDead") || !(bool)p.customProperties["isDead"] ) {
 				return;
 			}
 		}
