@@ -106,13 +106,13 @@ public class PhotonView : Photon.MonoBehaviour
 	}
 
 	/// <summary>Runs the [RPC] method of that name on every script of the view's object.</summary>
-	public void Run(string method, params object[] args)
+	internal void Run(string method, params object[] args)
 	{
 		foreach (var c in gameObject.components.ToList())
 		{
 			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(x => x.Name == method && x.IsDefined(typeof(RPC)) && x.GetParameters().Length == args.Length);
-			if (m != null) Engine.Call(c, method, args);
+			if (m != null) Engine.Invoke(m, c, args);
 		}
 	}
 }

@@ -242,8 +242,13 @@ namespace UnityEngine
 				}
 				methods[key] = m;
 			}
-			if (m == null) return null;
-			try { return m.Invoke(c, args); }
+			return m == null ? null : Invoke(m, c, args);
+		}
+
+		/// <summary>Runs a script's method; what the script throws reaches the host's caller as it is.</summary>
+		internal static object Invoke(MethodInfo m, object target, object[] args)
+		{
+			try { return m.Invoke(target, args); }
 			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 		}
 
