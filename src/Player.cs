@@ -78,7 +78,7 @@ public class Player : Photon.MonoBehaviour {
 
 
 	public void OnPhotonPlayerConnected(PhotonPlayer other) {
-			if ( !NetworkManager.Instance.isSinglePlayer && PhotonNetwork.player.customProperties.ContainsKey("crown") ) {
+			if ( photonView.isMine && !NetworkManager.Instance.isSinglePlayer && PhotonNetwork.player.customProperties.ContainsKey("crown") ) {
 				HasCrownToOther(other);
 			}
 		
@@ -300,7 +300,7 @@ public class Player : Photon.MonoBehaviour {
 	} 
 
 	IEnumerator SlowDownOnSprint() {
-		katFootPart.GetComponent<ParticleSystem>().startColor = new Color(0, 15, 179, 209);
+		katFootPart.GetComponent<ParticleSystem>().startColor = new Color(0, 15 / 255f, 179 / 255f, 209 / 255f);
 		katFootPart.GetComponent<ParticleSystem>().startSpeed = 4;
 		animator.SetBool("kittyMove", false);
 

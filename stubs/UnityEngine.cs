@@ -210,8 +210,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Sends a message to every enabled script of the active scene objects, as PUN does with its callbacks.</summary>
-		public static void Broadcast(string method, params object[] args) { Send(false, method, args); }
+		/// <summary>Sends a message to every script of the active scene objects, disabled ones too, as PUN's callbacks reach them through SendMessage.</summary>
+		public static void Broadcast(string method, params object[] args)
+		{
+			foreach (var b in Behaviours(false)) if (b) Call(b, method, args);
+		}
 
 		static void Send(bool started, string method, params object[] args)
 		{

@@ -53,8 +53,9 @@ public class LevelTests : GameTest
 		Assert.Equal(0.198f, Cat.speed, 5);
 		Assert.True(Cat.crown.activeSelf);
 		Assert.Equal(PhotonTargets.Others, Sent("HasCrownRPC").target);
+		Remote("Ann");
 		var bob = PhotonNetwork.AddRemotePlayer("Bob");
-		Assert.Same(bob, Sent("HasCrownRPC").target);
+		Assert.Same(Kitty.GetComponent<PhotonView>(), PhotonNetwork.sent.Single(s => s.method == "HasCrownRPC" && s.target == bob).view);
 	}
 
 	[Fact]
@@ -164,7 +165,7 @@ public class LevelTests : GameTest
 		Assert.Equal(0.2f, Cat.speed);
 		Assert.Equal("6", Text("sprintTimer"));
 		Assert.True(Cat.animator.GetBool("kittyRun"));
-		Assert.Equal(new Color(0, 15, 179, 209), Kitty.GetComponentInChildren<ParticleSystem>().startColor);
+		Assert.Equal(new Color(0, 15 / 255f, 179 / 255f, 209 / 255f), Kitty.GetComponentInChildren<ParticleSystem>().startColor);
 		Assert.Equal(PhotonTargets.All, Sent("sprintDestroy").target);
 		Assert.Null(Find("sprint1"));
 		Engine.Run(1);
