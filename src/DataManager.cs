@@ -39,7 +39,12 @@ public class DataManager : MonoBehaviour
     /// </summary>
     void Awake ()
 	{
-		// The most recently awoken manager becomes the shared instance.
+		// A manager kept from an earlier scene stays the shared instance; a later copy goes.
+		if (instance != null && instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	}
 
