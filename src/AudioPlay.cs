@@ -6,8 +6,7 @@ using UnityEngine;
 public class AudioPlay : MonoBehaviour
 {
 	/// <summary>
-	/// Set in Awake to the most recently awoken copy, so a scene holding another copy replaces this
-	/// reference.
+	/// Set in Awake to the first copy, which is kept across scenes; a later copy is destroyed.
 	/// </summary>
 	private static AudioPlay instance;
     /// <summary>
@@ -43,6 +42,16 @@ public class AudioPlay : MonoBehaviour
     /// </summary>
 	void Awake ()
 	{
+		// Back in a scene that holds another copy, the kept one plays on and the new one goes.
+		if (instance != null && instance != this)
+		{
+			if (instance.source.isPlaying == false)
+			{
+				instance.source.Play();
+			}
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	}
 	

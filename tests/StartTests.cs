@@ -38,6 +38,12 @@ public class StartTests : GameTest
 		Find<AudioResume>("resume").OnClick();
 		Assert.True(AudioPlay.Instance.Source.isPlaying);
 		Assert.False(AudioPlayGame.Instance.Source.isPlaying);
+		var menu = AudioPlay.Instance;
+		Load("solo_01");
+		Load("init", 0.02f);
+		Assert.Same(menu, AudioPlay.Instance);
+		Assert.True(menu.Source.isPlaying);
+		Assert.Single(Engine.Scene(), g => g.name == "MenuMusic");
 	}
 
 	[Fact]
@@ -125,6 +131,9 @@ public class StartTests : GameTest
 		Assert.Same(data, DataManager.Instance);
 		Assert.False(data.HasKey("KittyColorR"));
 		Assert.Equal("solo_02", data.Get("levelUp"));
+		Load("init", 0.02f);
+		Assert.Same(data, DataManager.Instance);
+		Assert.Single(Engine.Scene(), g => g.name == "DataManager");
 	}
 
 	[Fact]
