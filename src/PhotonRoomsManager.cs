@@ -60,7 +60,7 @@ public class PhotonRoomsManager : Photon.MonoBehaviour {
 			if ( ri.playerCount < 6 && ri.visible ){
 				Debug.LogError( ri.name.Split('$')[0]);
 				if ( ri.name.Contains("$") ) {
-					string[] nameAndPassword = ri.name.Split('$');
+					string[] nameAndPassword = ri.name.Split(new char[] { '$' }, 2);
 					string[] nameAndOwner = nameAndPassword[0].Split('&');
 					DisplayRoom(nameAndOwner[0], nameAndOwner[1], ri.playerCount, privateRooms, false, nameAndPassword[1]);
 				}

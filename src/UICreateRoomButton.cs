@@ -16,6 +16,7 @@ public class UICreateRoomButton : MonoBehaviour {
 			PlayerPrefs.SetString("KittyGamePlayerName", playerName);
 		}
 
-		PhotonRoomsManager.Instance.Create(roomName.text + "&" + playerName, roomPassword.text);
+		// '&' and '$' part the room's name, owner and password, so neither stays in a name.
+		PhotonRoomsManager.Instance.Create(roomName.text.Replace("&", "").Replace("$", "") + "&" + playerName.Replace("&", "").Replace("$", ""), roomPassword.text);
 	}
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The rules and branches the jobs rest on.</summary>
@@ -40,6 +41,24 @@ public class RuleTests : GameTest
 		Assert.Equal(new[] { "Park", "Yard" }, rows.Select(r => r.roomName.text));
 		Assert.Equal(new[] { 0f, -40f }, rows.Select(r => r.transform.localPosition.y));
 		Assert.Equal(3, Rows().Length);
+	}
+
+	[Fact]
+	public void RoomNames_KeepNameOwnerAndPasswordApartWhateverIsTyped()
+	{
+		PhotonNetwork.AddRoom("Cave&Lu$a$b", 1);
+		Open("room");
+		Rows().Single(r => r.roomName.text == "Cave").OnClick();
+		Find<InputField>("password").text = "a$b";
+		Find<UIPrivateGame>("privateWindow").OnClick();
+		Assert.False(Find("wrongPassword").activeSelf);
+		Open("room");
+		Find<InputField>("nameField").text = "Tab&by$";
+		Find<UISaveName>("saveName").OnClick();
+		Find<InputField>("roomName").text = "Tom&Jerry$";
+		Find<UICreateRoomButton>("create").OnClick();
+		Engine.Run(1.5f);
+		Assert.Equal("TomJerry&Tabby", PhotonNetwork.room.name);
 	}
 
 	[Fact]
