@@ -183,8 +183,8 @@ namespace UnityEngine
 				b.started = true;
 				if (Call(b, "Start") is IEnumerator e) b.StartCoroutine(e);
 			}
-			Send(true, "FixedUpdate");
-			Send(true, "Update");
+			Send("FixedUpdate");
+			Send("Update");
 			foreach (var i in invokes.ToList())
 			{
 				if (!i.owner) invokes.Remove(i);
@@ -193,7 +193,7 @@ namespace UnityEngine
 				Call(i.owner, i.method);
 			}
 			RunRoutines(false);
-			Send(true, "LateUpdate");
+			Send("LateUpdate");
 			PhotonNetwork.Serialize();
 			RunRoutines(true);
 			foreach (var d in destroys.Where(d => d.Item2 <= Time.now).ToList())
@@ -216,11 +216,11 @@ namespace UnityEngine
 			foreach (var b in Behaviours(false)) if (b) Call(b, method, args);
 		}
 
-		static void Send(bool started, string method, params object[] args)
+		static void Send(string method)
 		{
-			foreach (var b in Behaviours(started))
+			foreach (var b in Behaviours(true))
 			{
-				if (Runs(b)) Call(b, method, args);
+				if (Runs(b)) Call(b, method);
 			}
 		}
 
