@@ -82,7 +82,6 @@ public class DataManager : MonoBehaviour
 	{
         // A missing key returns the string "(none)" instead of null. Callers should test HasKey or
         // compare with this string before casting.
-        string s = "(none)";
 		object result = null;
         
 		if (values.ContainsKey (key))
@@ -91,7 +90,7 @@ public class DataManager : MonoBehaviour
 		} 
 		else
 		{
-			result = s;
+			result = "(none)";
 		}
         
 		return result;
