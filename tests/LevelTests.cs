@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 14 to 35: a level, alone or in a room.</summary>
+/// <summary>A level, alone or in a room.</summary>
 public class LevelTests : GameTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 36 to 43: the shop and the leaderboard.</summary>
+/// <summary>The shop and the leaderboard.</summary>
 public class ShopTests : GameTest
 {
 	static int Gold { get { return PlayerPrefs.GetInt("KittyGameGold"); } }

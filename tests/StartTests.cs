@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 13: start, settings and lobby.</summary>
+/// <summary>Start, settings and lobby.</summary>
 public class StartTests : GameTest
 {
 	[Fact]
